@@ -45,10 +45,24 @@ public class LogManager : MonoBehaviour
 
     public void AddLog(string value)
     {
+        Add(listLog, value);
+        RefreshLog();
     }
 
     public void AddLogVideo(string value)
     {
+        Add(listLogVideo, value);
+        RefreshLogVideo();
+    }
+
+    // Past MAX_LINE the oldest line is dropped.
+    void Add(ArrayList list, string value)
+    {
+        list.Add(value);
+        if (list.Count > MAX_LINE)
+        {
+            list.RemoveAt(0);
+        }
     }
 
     public void RefreshLog()

@@ -24,6 +24,8 @@ public class Menu : MonoBehaviour
         txtWeekOfYear.text = string.Format("Week Of Year : {0}", MyUtil.MyGetWeekOfYear()) + "\n" 
             + MyUtil.StartOfWeek(MyUtil.GetNistTime(), System.DayOfWeek.Monday).ToString("yyyy-MM-dd") 
             + " ~ " + MyUtil.EndOfWeek(MyUtil.GetNistTime(), System.DayOfWeek.Monday).ToString("yyyy-MM-dd");	
+
+        ShowTime();
 	}
 
     public void BtnLogin()
@@ -66,6 +68,12 @@ public class Menu : MonoBehaviour
 
     public void BtnPlus()
     {
+        // +1 버튼은 한 번만 생성
+        if (mbShowPlus)
+        {
+            UModule.instance.SetPlusOneButton();
+            mbShowPlus = false;
+        }
     }
 
     public void BtnRanking()
@@ -139,6 +147,7 @@ public class Menu : MonoBehaviour
 
     public void BtnPackage()
     {
+        PackageFinder.GetInstance().GetPackageList2();
     }
 
     public void BtnPermission()

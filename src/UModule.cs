@@ -122,6 +122,11 @@ public class UModule : MonoBehaviour
         mIgaWorks.ShowPromtion();
     }
 
+    public void SetPlusOneButton()
+    {
+        mNative.SetPlusOneButton();
+    }
+
     public void ShowToast(string _msg)
     {
         // Toast and dialog calls silently do nothing while native support is off.
