@@ -162,7 +162,7 @@ public class Menu : MonoBehaviour
         UModule.instance.SetAlarm("test1", 0, 10);
         UModule.instance.SetAlarm("test2", 1, 20);
         UModule.instance.SetAlarm("test3", 2, 30);
-        UModule.instance.SetAlarm("test3", 3, 40);
+        UModule.instance.SetAlarm("test4", 3, 40);
     }
 
     public void BtnAlarmCancel()

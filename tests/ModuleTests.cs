@@ -105,7 +105,7 @@ public class ModuleTests
     public void AlarmAndToastButtonsReachThePlugins()
     {
         string output = Run("BtnAlarmSet", "BtnAlarmCancel", "BtnToast", "BtnToastTop");
-        Assert.Contains("NotiManager.StartAlarm(3, Color Breaker, Color Breaker, test3, 40)", output);
+        Assert.Contains("NotiManager.StartAlarm(3, Color Breaker, Color Breaker, test4, 40)", output);
         Assert.Contains("NotiManager.CancelAlarm([0, 1, 2, 3])", output);
         Assert.Contains("Util.ShowToast(Toast Test)", output);
         Assert.Contains("Util.ShowToastTop(Toast Top Test, 0)", output);
