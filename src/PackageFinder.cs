@@ -78,7 +78,6 @@ public class PackageFinder
 		AndroidJavaObject appList = pkgMgr.Call<AndroidJavaObject>("getInstalledApplications", pkgKey);
 		
 		int len = appList.Call<int>("size");
-		AndroidJavaObject[] appIntents = new AndroidJavaObject[len];
 		string[] appNames = new string[len];
 		int j = 0;
 		int k = 0;
