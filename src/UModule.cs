@@ -44,7 +44,6 @@ public class UModule : MonoBehaviour
         // Keeps the screen from dimming while the app runs.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
-        mbEnableNative = false;
         mbEnableNative = true;
 
 		if (mbEnableNative)
